@@ -1,0 +1,59 @@
+using System;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.UI;
+
+namespace WebPiloto.Controllers
+{
+    public class SoloCorreoController : Controller
+    {
+        // GET: SoloCorreo
+        public ActionResult mostrarPaginaParcial()
+        {
+            return PartialView("prueba_1");
+        }
+
+        /// <summary>
+        /// Returns 1 on success; failures surface as an exception instead of a status code.
+        /// </summary>
+        public int Enviar_Email(Model.Datos_Correo datos)
+        {
+            System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage();
+            message.From = new System.Net.Mail.MailAddress("correo@gmail.com");
+            message.To.Add("correo@hotmail.com");
+
+            message.Subject = "Registro de Pago";
+            message.Body = "Cliente: " + datos.nombre_cliente +
+                "\nCorreo: " + datos.correo +
+                "\nDni: " + datos.dni;
+
+            System.Net.Mail.SmtpClient smtos = new System.Net.Mail.SmtpClient();
+            smtos.Host = "smtp.gmail.com";
+            smtos.Port = 587;
+            smtos.Credentials = new System.Net.NetworkCredential("correo@gmail.com", "++++++++++");
+            smtos.EnableSsl = true;
+
+            try
+            {
+
+               
+                smtos.Send(message);
+
+            }
+            catch (Exception ex)
+            {
+
+                // Only the inner exception is attached, so the SmtpException's own message is
+                // dropped; when it has no inner exception the cause is null.
+                throw new Exception("No se ha podido enviar el email",ex.InnerException);
+            }
+            finally
+            {
+                // Disposes the client even when the send throws.
+                smtos.Dispose();
+            }
+            return 1;
+        }
+
+    }
+}
