@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebPiloto.MvcApplication" Language="C#" %>
