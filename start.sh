@@ -63,7 +63,6 @@ http {
 }
 CONF
 nginx -c "$RUN/nginx.conf" -p "$RUN"
-esperar 9000 fastcgi-mono-server4 60
 for i in $(seq 1 120); do
   [ "$(curl -s -o /dev/null -w '%{http_code}' http://127.0.0.1:8080/Home/Index)" = 200 ] && { echo "WebPiloto: http://127.0.0.1:8080/"; exit 0; }
   sleep 1

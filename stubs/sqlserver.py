@@ -86,24 +86,10 @@ def leer_valor(d, p):
             return None, p + 8
         return d[p + 8:p + 8 + n], p + 8 + n
     if tipo in (0xE7, 0xA7):  # NVARCHAR, BIGVARCHAR (con colacion)
-        maximo = struct.unpack_from('<H', d, p)[0]
-        p += 7
-        if maximo == 0xFFFF:  # PLP: largo total y trozos
-            total = struct.unpack_from('<Q', d, p)[0]
-            p += 8
-            if total == 0xFFFFFFFFFFFFFFFF:
-                return None, p
-            crudo = b''
-            while True:
-                n = struct.unpack_from('<I', d, p)[0]
-                crudo, p = crudo + d[p + 4:p + 4 + n], p + 4 + n
-                if not n:
-                    break
-        else:
-            n = struct.unpack_from('<H', d, p)[0]
-            if n == 0xFFFF:
-                return None, p + 2
-            crudo, p = d[p + 2:p + 2 + n], p + 2 + n
+        n = struct.unpack_from('<H', d, p + 7)[0]  # tras el largo maximo y la colacion
+        if n == 0xFFFF:
+            return None, p + 9
+        crudo, p = d[p + 9:p + 9 + n], p + 9 + n
         return crudo.decode('utf-16-le' if tipo == 0xE7 else 'cp1252'), p
     raise ValueError('tipo TDS no soportado: 0x%02X' % tipo)
 
@@ -112,8 +98,6 @@ def columna(c):
     """(TYPE_INFO, codificador de valores) para una columna del resultado de PostgreSQL."""
     if c.type_code in (21, 23):  # int2, int4
         return b'\x26\x04', lambda v: b'\x04' + struct.pack('<i', v)
-    if c.type_code == 20:  # int8
-        return b'\x26\x08', lambda v: b'\x08' + struct.pack('<q', v)
     if c.type_code == 1700:  # numeric
         escala = c.scale if c.scale and c.scale > 0 else 0
 
@@ -224,8 +208,8 @@ class Conexion(socketserver.BaseRequestHandler):
 
     def rpc(self, d):
         p = struct.unpack_from('<I', d)[0]
-        p += 4 if struct.unpack_from('<H', d, p)[0] == 0xFFFF else 2 + 2 * struct.unpack_from('<H', d, p)[0]
-        p += 2
+        largo_nombre = struct.unpack_from('<H', d, p)[0]
+        p += (4 if largo_nombre == 0xFFFF else 2 + 2 * largo_nombre) + 2  # procedimiento y opciones
         parametros = []
         while p < len(d):
             n = d[p]
