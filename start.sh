@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 RAIZ=$PWD RUN=$PWD/.run
 export XDG_CONFIG_HOME=$RUN/config
 
-for f in "$RUN"/*.pid; do [ -f "$f" ] && kill "$(cat "$f")" 2>/dev/null; rm -f "$f"; done
+for f in "$RUN"/*.pid; do [ -f "$f" ] && { kill "$(cat "$f")" 2>/dev/null || true; }; rm -f "$f"; done
 [ "$1" = stop ] && exit 0
 mkdir -p "$RUN/correos"
 
