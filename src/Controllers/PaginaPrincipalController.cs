@@ -65,7 +65,7 @@ namespace WebPiloto.Controllers
                     Binary binary = (from p in bd.tb_imagen_maestro
                                      where p.idimagen_maestro == 1
                                      select p).First<tb_imagen_maestro>().foto;
-                    di.imagen_1 = cabecera1 + "," + binary;
+                    di.imagen_1 = cabecera1 + "," + Convert.ToBase64String(binary.ToArray());
                 }
                 else
                 {
@@ -74,12 +74,12 @@ namespace WebPiloto.Controllers
                 if (num2 == 1)
                 {
                     string cabecera2 = (from p in bd.tb_imagen_maestro
-                                        where p.idimagen_maestro == 1
+                                        where p.idimagen_maestro == 2
                                         select p).First<tb_imagen_maestro>().cabezera_foto;
                     Binary binary2 = (from p in bd.tb_imagen_maestro
                                       where p.idimagen_maestro == 2
                                       select p).First<tb_imagen_maestro>().foto;
-                    di.imagen_2 = cabecera2 + binary2;
+                    di.imagen_2 = cabecera2 + "," + Convert.ToBase64String(binary2.ToArray());
                     return;
                 }
                 di.imagen_2 = "../Imagen/imagenes_Front/red2.jpg";
@@ -140,6 +140,8 @@ namespace WebPiloto.Controllers
             }
             catch (Exception ex)
             {
+                di.imagen_1 = di.imagen_1 ?? "../Imagen/imagenes_Front/red3.jpg";
+                di.imagen_2 = di.imagen_2 ?? "../Imagen/imagenes_Front/red3.jpg";
             }
 
 
@@ -224,7 +226,7 @@ namespace WebPiloto.Controllers
             }
             catch (Exception r)
             {
-                throw new Exception("No se ha podido enviar el email", r.InnerException);
+                throw new Exception("No se ha podido enviar el email", r);
 
             }
             finally

@@ -72,6 +72,7 @@ namespace WebPiloto.Controllers
             BaseDatosDataContext db = new BaseDatosDataContext();
             // Projects to id and name only, so the dropdown receives just the fields it shows.
             var tipo_plan = db.t_tipo_plan.Select(p=>new { p.id_tipo_plan,p.tipo_plan}).ToList();
+            db.Dispose();
             // AllowGet is required because MVC blocks JSON responses to GET requests by default.
             return Json(tipo_plan, JsonRequestBehavior.AllowGet);
         }
@@ -82,6 +83,7 @@ namespace WebPiloto.Controllers
             // Only coverage areas whose estado equals 1 are offered to the form; others stay
             // hidden.
             var tipo_plan = db.t_cobertura.Where(p => p.estado.Equals(1)).Select(p => new { p.id_cobertura, p.cobertura }).ToList();
+            db.Dispose();
             return Json(tipo_plan, JsonRequestBehavior.AllowGet);
         }
 

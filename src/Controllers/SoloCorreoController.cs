@@ -43,9 +43,7 @@ namespace WebPiloto.Controllers
             catch (Exception ex)
             {
 
-                // Only the inner exception is attached, so the SmtpException's own message is
-                // dropped; when it has no inner exception the cause is null.
-                throw new Exception("No se ha podido enviar el email",ex.InnerException);
+                throw new Exception("No se ha podido enviar el email",ex);
             }
             finally
             {
