@@ -15,7 +15,6 @@ namespace WebPiloto.Controllers
     public class PaginaPrincipalController : Controller
     {
         private int indice_final;
-        private int indice_exacto;
 
         public ActionResult Index2()
         {
@@ -53,18 +52,18 @@ namespace WebPiloto.Controllers
             {
                 num = (from p in bd.tb_imagen_maestro
                        where p.idimagen_maestro == 1
-                       select p).Count<tb_imagen_maestro>();
+                       select p).Count();
                 num2 = (from p in bd.tb_imagen_maestro
                         where p.idimagen_maestro == 2
-                        select p).Count<tb_imagen_maestro>();
+                        select p).Count();
                 if (num == 1)
                 {
                     string cabecera1 = (from p in bd.tb_imagen_maestro
                                         where p.idimagen_maestro == 1
-                                        select p).First<tb_imagen_maestro>().cabezera_foto;
+                                        select p).First().cabezera_foto;
                     Binary binary = (from p in bd.tb_imagen_maestro
                                      where p.idimagen_maestro == 1
-                                     select p).First<tb_imagen_maestro>().foto;
+                                     select p).First().foto;
                     di.imagen_1 = cabecera1 + "," + Convert.ToBase64String(binary.ToArray());
                 }
                 else
@@ -75,10 +74,10 @@ namespace WebPiloto.Controllers
                 {
                     string cabecera2 = (from p in bd.tb_imagen_maestro
                                         where p.idimagen_maestro == 2
-                                        select p).First<tb_imagen_maestro>().cabezera_foto;
+                                        select p).First().cabezera_foto;
                     Binary binary2 = (from p in bd.tb_imagen_maestro
                                       where p.idimagen_maestro == 2
-                                      select p).First<tb_imagen_maestro>().foto;
+                                      select p).First().foto;
                     di.imagen_2 = cabecera2 + "," + Convert.ToBase64String(binary2.ToArray());
                     return;
                 }
@@ -103,19 +102,19 @@ namespace WebPiloto.Controllers
 
                 num = (from p in bd.tb_imagen_maestro
                        where p.idimagen_maestro == 1
-                       select p).Count<tb_imagen_maestro>();
+                       select p).Count();
                 num2 = (from p in bd.tb_imagen_maestro
                         where p.idimagen_maestro == 2
-                        select p).Count<tb_imagen_maestro>();
+                        select p).Count();
 
                 if (num == 1)
                 {
                     string obj = (from p in bd.tb_imagen_maestro
                                   where p.idimagen_maestro == 1
-                                  select p).First<tb_imagen_maestro>().cabezera_foto;
+                                  select p).First().cabezera_foto;
                     string foto1 = Convert.ToBase64String((from p in bd.tb_imagen_maestro
                                               where p.idimagen_maestro == 1
-                                              select p).First<tb_imagen_maestro>().foto.ToArray());
+                                              select p).First().foto.ToArray());
                     di.imagen_1 = obj + "," + foto1;
                 }
                 else
@@ -126,10 +125,10 @@ namespace WebPiloto.Controllers
                 {
                     string obj = (from p in bd.tb_imagen_maestro
                                   where p.idimagen_maestro == 2
-                                  select p).First<tb_imagen_maestro>().cabezera_foto;
+                                  select p).First().cabezera_foto;
                     string foto2 = Convert.ToBase64String((from p in bd.tb_imagen_maestro
                                               where p.idimagen_maestro == 2
-                                              select p).First<tb_imagen_maestro>().foto.ToArray());
+                                              select p).First().foto.ToArray());
                     di.imagen_2 = obj + "," + foto2;
                 }
                 else
@@ -262,15 +261,13 @@ namespace WebPiloto.Controllers
                 {
                     if ((from p in baseDatosDataContext.tb_imagen_maestro
                          where p.idimagen_maestro == t_imagen_maestro.idimagen_maestro
-                         select p).Count<tb_imagen_maestro>() != 1)
+                         select p).Count() != 1)
                     {
                         string text = cadenaFoto.Substring(0, cadenaFoto.IndexOf(','));
                         string base64String = cadenaFoto.Substring(cadenaFoto.IndexOf(',') + 1);
-                        t_imagen_maestro.idimagen_maestro = t_imagen_maestro.idimagen_maestro;
-                        t_imagen_maestro.nombre_imagen = t_imagen_maestro.nombre_imagen;
                         t_imagen_maestro.cabezera_foto = text;
                         t_imagen_maestro.foto = Convert.FromBase64String(base64String);
-                        t_imagen_maestro.fecha_registro = new DateTime?(DateTime.Now);
+                        t_imagen_maestro.fecha_registro = DateTime.Now;
                         baseDatosDataContext.tb_imagen_maestro.InsertOnSubmit(t_imagen_maestro);
                         baseDatosDataContext.SubmitChanges();
                         result = 1;
@@ -279,12 +276,12 @@ namespace WebPiloto.Controllers
                     {
                         tb_imagen_maestro tb_imagen_maestro = (from p in baseDatosDataContext.tb_imagen_maestro
                                                                where p.idimagen_maestro.Equals(t_imagen_maestro.idimagen_maestro)
-                                                               select p).First<tb_imagen_maestro>();
+                                                               select p).First();
                         string text2 = cadenaFoto.Substring(0, cadenaFoto.IndexOf(','));
                         string base64String2 = cadenaFoto.Substring(cadenaFoto.IndexOf(',') + 1);
                         tb_imagen_maestro.cabezera_foto = text2;
                         tb_imagen_maestro.foto = Convert.FromBase64String(base64String2);
-                        tb_imagen_maestro.fecha_registro = new DateTime?(DateTime.Now);
+                        tb_imagen_maestro.fecha_registro = DateTime.Now;
                         baseDatosDataContext.SubmitChanges();
                         result = 1;
                     }
@@ -302,7 +299,7 @@ namespace WebPiloto.Controllers
             BaseDatosDataContext baseDatosDataContext = new BaseDatosDataContext();
             if ((from p in baseDatosDataContext.tb_imagen_maestro
                  where p.idimagen_maestro.Equals(idImagen)
-                 select p).Count<tb_imagen_maestro>() == 0)
+                 select p).Count() == 0)
             {
                 IQueryable<tb_imagen_maestro> consultaVacia = (from p in baseDatosDataContext.tb_imagen_maestro
                                                           where p.idimagen_maestro.Equals(idImagen)
@@ -314,7 +311,7 @@ namespace WebPiloto.Controllers
                                cabezera_foto = p.cabezera_foto,
                                foto = p.foto
                            };
-                return base.Json(rslt, JsonRequestBehavior.AllowGet);
+                return Json(rslt, JsonRequestBehavior.AllowGet);
             }
             IQueryable<tb_imagen_maestro> consulta = from p in baseDatosDataContext.tb_imagen_maestro
                                                       where p.idimagen_maestro.Equals(idImagen)
@@ -326,7 +323,7 @@ namespace WebPiloto.Controllers
                             cabezera_foto = p.cabezera_foto,
                             foto_1 = Convert.ToBase64String(p.foto.ToArray())
                         };
-            return base.Json(rslt2, JsonRequestBehavior.AllowGet);
+            return Json(rslt2, JsonRequestBehavior.AllowGet);
         }
 
         public int ValidarUsuario(string usuario, string contra)
@@ -342,15 +339,15 @@ namespace WebPiloto.Controllers
                     string contraCifrada = BitConverter.ToString(value).Replace("-", "");
                     result = (from p in baseDatosDataContext.t_usuario
                               where p.email == usuario && p.contraseña == contraCifrada
-                              select p).Count<t_usuario>();
+                              select p).Count();
                     if (result == 1)
                     {
                         Session["idusuario"] = (from p in baseDatosDataContext.t_usuario
                                                 where p.email == usuario && p.contraseña == contraCifrada
-                                                select p).First<t_usuario>().idusuario;
+                                                select p).First().idusuario;
                         Session["email"] = (from p in baseDatosDataContext.t_usuario
                                             where p.email == usuario && p.contraseña == contraCifrada
-                                            select p).First<t_usuario>().email;
+                                            select p).First().email;
                     }
                 }
             }
@@ -369,15 +366,14 @@ namespace WebPiloto.Controllers
             {
                 if ((from p in baseDatosDataContext.t_usuario
                      where p.email == datoUsu.email
-                     select p).Count<t_usuario>() != 1)
+                     select p).Count() != 1)
                 {
-                    string contraseña = datoUsu.contraseña;
                     SHA256Managed sha256 = new SHA256Managed();
-                    byte[] bytes = Encoding.Default.GetBytes(contraseña);
+                    byte[] bytes = Encoding.Default.GetBytes(datoUsu.contraseña);
                     byte[] value = sha256.ComputeHash(bytes);
                     datoUsu.contraseña = BitConverter.ToString(value).Replace("-", "");
-                    datoUsu.HABILITADO = new int?(1);
-                    datoUsu.fecha_registro = new DateTime?(DateTime.Now);
+                    datoUsu.HABILITADO = 1;
+                    datoUsu.fecha_registro = DateTime.Now;
                     baseDatosDataContext.t_usuario.InsertOnSubmit(datoUsu);
                     baseDatosDataContext.SubmitChanges();
                     result = 1;
