@@ -44,19 +44,19 @@ namespace WebPiloto.Controllers
         public static void RetornarImagenes()
         {
             BaseDatosDataContext bd = new BaseDatosDataContext();
-            Recuperar_Imagen di = new Recuperar_Imagen();
+            Recuperar_Imagen imagenes = new Recuperar_Imagen();
 
-            int num = 0;
-            int num2 = 0;
+            int cantidad1 = 0;
+            int cantidad2 = 0;
             try
             {
-                num = (from p in bd.tb_imagen_maestro
-                       where p.idimagen_maestro == 1
-                       select p).Count();
-                num2 = (from p in bd.tb_imagen_maestro
-                        where p.idimagen_maestro == 2
-                        select p).Count();
-                if (num == 1)
+                cantidad1 = (from p in bd.tb_imagen_maestro
+                             where p.idimagen_maestro == 1
+                             select p).Count();
+                cantidad2 = (from p in bd.tb_imagen_maestro
+                             where p.idimagen_maestro == 2
+                             select p).Count();
+                if (cantidad1 == 1)
                 {
                     string cabecera1 = (from p in bd.tb_imagen_maestro
                                         where p.idimagen_maestro == 1
@@ -64,13 +64,13 @@ namespace WebPiloto.Controllers
                     Binary binary = (from p in bd.tb_imagen_maestro
                                      where p.idimagen_maestro == 1
                                      select p).First().foto;
-                    di.imagen_1 = cabecera1 + "," + Convert.ToBase64String(binary.ToArray());
+                    imagenes.imagen_1 = cabecera1 + "," + Convert.ToBase64String(binary.ToArray());
                 }
                 else
                 {
-                    di.imagen_1 = "../Imagen/imagenes_Front/red2.jpg";
+                    imagenes.imagen_1 = "../Imagen/imagenes_Front/red2.jpg";
                 }
-                if (num2 == 1)
+                if (cantidad2 == 1)
                 {
                     string cabecera2 = (from p in bd.tb_imagen_maestro
                                         where p.idimagen_maestro == 2
@@ -78,10 +78,10 @@ namespace WebPiloto.Controllers
                     Binary binary2 = (from p in bd.tb_imagen_maestro
                                       where p.idimagen_maestro == 2
                                       select p).First().foto;
-                    di.imagen_2 = cabecera2 + "," + Convert.ToBase64String(binary2.ToArray());
+                    imagenes.imagen_2 = cabecera2 + "," + Convert.ToBase64String(binary2.ToArray());
                     return;
                 }
-                di.imagen_2 = "../Imagen/imagenes_Front/red2.jpg";
+                imagenes.imagen_2 = "../Imagen/imagenes_Front/red2.jpg";
             }
             catch (Exception ex)
             {
@@ -92,60 +92,60 @@ namespace WebPiloto.Controllers
         {
             Session["idusuario"] = "";
             BaseDatosDataContext bd = new BaseDatosDataContext();
-            Recuperar_Imagen di = new Recuperar_Imagen();
+            Recuperar_Imagen imagenes = new Recuperar_Imagen();
 
-            int num = 0;
-            int num2 = 0;
+            int cantidad1 = 0;
+            int cantidad2 = 0;
             try
             {
 
 
-                num = (from p in bd.tb_imagen_maestro
-                       where p.idimagen_maestro == 1
-                       select p).Count();
-                num2 = (from p in bd.tb_imagen_maestro
-                        where p.idimagen_maestro == 2
-                        select p).Count();
+                cantidad1 = (from p in bd.tb_imagen_maestro
+                             where p.idimagen_maestro == 1
+                             select p).Count();
+                cantidad2 = (from p in bd.tb_imagen_maestro
+                             where p.idimagen_maestro == 2
+                             select p).Count();
 
-                if (num == 1)
+                if (cantidad1 == 1)
                 {
-                    string obj = (from p in bd.tb_imagen_maestro
-                                  where p.idimagen_maestro == 1
-                                  select p).First().cabezera_foto;
+                    string cabecera1 = (from p in bd.tb_imagen_maestro
+                                        where p.idimagen_maestro == 1
+                                        select p).First().cabezera_foto;
                     string foto1 = Convert.ToBase64String((from p in bd.tb_imagen_maestro
                                               where p.idimagen_maestro == 1
                                               select p).First().foto.ToArray());
-                    di.imagen_1 = obj + "," + foto1;
+                    imagenes.imagen_1 = cabecera1 + "," + foto1;
                 }
                 else
                 {
-                    di.imagen_1 = "../Imagen/imagenes_Front/red3.jpg";
+                    imagenes.imagen_1 = "../Imagen/imagenes_Front/red3.jpg";
                 }
-                if (num2 == 1)
+                if (cantidad2 == 1)
                 {
-                    string obj = (from p in bd.tb_imagen_maestro
-                                  where p.idimagen_maestro == 2
-                                  select p).First().cabezera_foto;
+                    string cabecera2 = (from p in bd.tb_imagen_maestro
+                                        where p.idimagen_maestro == 2
+                                        select p).First().cabezera_foto;
                     string foto2 = Convert.ToBase64String((from p in bd.tb_imagen_maestro
                                               where p.idimagen_maestro == 2
                                               select p).First().foto.ToArray());
-                    di.imagen_2 = obj + "," + foto2;
+                    imagenes.imagen_2 = cabecera2 + "," + foto2;
                 }
                 else
                 {
-                    di.imagen_2 = "../Imagen/imagenes_Front/red3.jpg";
+                    imagenes.imagen_2 = "../Imagen/imagenes_Front/red3.jpg";
                 }
 
             }
             catch (Exception ex)
             {
-                di.imagen_1 = di.imagen_1 ?? "../Imagen/imagenes_Front/red3.jpg";
-                di.imagen_2 = di.imagen_2 ?? "../Imagen/imagenes_Front/red3.jpg";
+                imagenes.imagen_1 = imagenes.imagen_1 ?? "../Imagen/imagenes_Front/red3.jpg";
+                imagenes.imagen_2 = imagenes.imagen_2 ?? "../Imagen/imagenes_Front/red3.jpg";
             }
 
 
-            ViewBag.foto1 = di.imagen_1;
-            ViewBag.foto2 = di.imagen_2;
+            ViewBag.foto1 = imagenes.imagen_1;
+            ViewBag.foto2 = imagenes.imagen_2;
 
 
             return View();
@@ -263,9 +263,9 @@ namespace WebPiloto.Controllers
                          where p.idimagen_maestro == t_imagen_maestro.idimagen_maestro
                          select p).Count() != 1)
                     {
-                        string text = cadenaFoto.Substring(0, cadenaFoto.IndexOf(','));
+                        string cabecera = cadenaFoto.Substring(0, cadenaFoto.IndexOf(','));
                         string base64String = cadenaFoto.Substring(cadenaFoto.IndexOf(',') + 1);
-                        t_imagen_maestro.cabezera_foto = text;
+                        t_imagen_maestro.cabezera_foto = cabecera;
                         t_imagen_maestro.foto = Convert.FromBase64String(base64String);
                         t_imagen_maestro.fecha_registro = DateTime.Now;
                         baseDatosDataContext.tb_imagen_maestro.InsertOnSubmit(t_imagen_maestro);
@@ -274,14 +274,14 @@ namespace WebPiloto.Controllers
                     }
                     else
                     {
-                        tb_imagen_maestro tb_imagen_maestro = (from p in baseDatosDataContext.tb_imagen_maestro
-                                                               where p.idimagen_maestro.Equals(t_imagen_maestro.idimagen_maestro)
-                                                               select p).First();
-                        string text2 = cadenaFoto.Substring(0, cadenaFoto.IndexOf(','));
-                        string base64String2 = cadenaFoto.Substring(cadenaFoto.IndexOf(',') + 1);
-                        tb_imagen_maestro.cabezera_foto = text2;
-                        tb_imagen_maestro.foto = Convert.FromBase64String(base64String2);
-                        tb_imagen_maestro.fecha_registro = DateTime.Now;
+                        tb_imagen_maestro imagen = (from p in baseDatosDataContext.tb_imagen_maestro
+                                                    where p.idimagen_maestro.Equals(t_imagen_maestro.idimagen_maestro)
+                                                    select p).First();
+                        string cabecera = cadenaFoto.Substring(0, cadenaFoto.IndexOf(','));
+                        string base64String = cadenaFoto.Substring(cadenaFoto.IndexOf(',') + 1);
+                        imagen.cabezera_foto = cabecera;
+                        imagen.foto = Convert.FromBase64String(base64String);
+                        imagen.fecha_registro = DateTime.Now;
                         baseDatosDataContext.SubmitChanges();
                         result = 1;
                     }
