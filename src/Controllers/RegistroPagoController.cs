@@ -25,8 +25,8 @@ namespace WebPiloto.Controllers
         /// </summary>
         public int Enviar_Email(Model.Datos_Correo datos)
         {
-            int v = 0;
-            System.Net.Mail.SmtpClient smtos = new SmtpClient();
+            int result = 0;
+            System.Net.Mail.SmtpClient smtp = new SmtpClient();
             try
             {
                 System.Net.Mail.MailMessage message = new System.Net.Mail.MailMessage();
@@ -41,28 +41,28 @@ namespace WebPiloto.Controllers
                     "\nCobertura: " + datos.distrito +
                     "\nTipo Servicio: " + datos.tipo_servicio;
 
-                smtos.Host = "smtp.gmail.com";
-                smtos.Port = 587;
-                smtos.Credentials = new System.Net.NetworkCredential("notificaciones@empresa.example", "<SMTP_PASSWORD>");
-                smtos.EnableSsl = true;
+                smtp.Host = "smtp.gmail.com";
+                smtp.Port = 587;
+                smtp.Credentials = new System.Net.NetworkCredential("notificaciones@empresa.example", "<SMTP_PASSWORD>");
+                smtp.EnableSsl = true;
 
                 // Set before Send so that a throwing Send falls to the catch, which resets it to
                 // 0.
-                v = 1;
+                result = 1;
 
-                smtos.Send(message);
+                smtp.Send(message);
             }
             catch (Exception ex)
             {
-                v = 0;
+                result = 0;
             }
             finally
             {
                 // Runs on both paths, so the client is released whether or not the send failed.
-                smtos.Dispose();
+                smtp.Dispose();
             }
 
-            return v;
+            return result;
         }
 
 
@@ -82,9 +82,9 @@ namespace WebPiloto.Controllers
             BaseDatosDataContext db = new BaseDatosDataContext();
             // Only coverage areas whose estado equals 1 are offered to the form; others stay
             // hidden.
-            var tipo_plan = db.t_cobertura.Where(p => p.estado.Equals(1)).Select(p => new { p.id_cobertura, p.cobertura }).ToList();
+            var cobertura = db.t_cobertura.Where(p => p.estado.Equals(1)).Select(p => new { p.id_cobertura, p.cobertura }).ToList();
             db.Dispose();
-            return Json(tipo_plan, JsonRequestBehavior.AllowGet);
+            return Json(cobertura, JsonRequestBehavior.AllowGet);
         }
 
 

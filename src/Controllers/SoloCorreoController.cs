@@ -27,17 +27,17 @@ namespace WebPiloto.Controllers
                 "\nCorreo: " + datos.correo +
                 "\nDni: " + datos.dni;
 
-            System.Net.Mail.SmtpClient smtos = new System.Net.Mail.SmtpClient();
-            smtos.Host = "smtp.gmail.com";
-            smtos.Port = 587;
-            smtos.Credentials = new System.Net.NetworkCredential("correo@gmail.com", "++++++++++");
-            smtos.EnableSsl = true;
+            System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient();
+            smtp.Host = "smtp.gmail.com";
+            smtp.Port = 587;
+            smtp.Credentials = new System.Net.NetworkCredential("correo@gmail.com", "++++++++++");
+            smtp.EnableSsl = true;
 
             try
             {
 
                
-                smtos.Send(message);
+                smtp.Send(message);
 
             }
             catch (Exception ex)
@@ -48,7 +48,7 @@ namespace WebPiloto.Controllers
             finally
             {
                 // Disposes the client even when the send throws.
-                smtos.Dispose();
+                smtp.Dispose();
             }
             return 1;
         }
