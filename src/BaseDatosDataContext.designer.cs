@@ -482,12 +482,12 @@ namespace WebPiloto
 
 		#region Extensibility Method Definitions
 		partial void OnCreated();
-		partial void Onidusuario_Changing(int value);
-		partial void Onidusuario_Changed();
+		partial void OnidusuarioChanging(int value);
+		partial void OnidusuarioChanged();
 		partial void OnemailChanging(string value);
 		partial void OnemailChanged();
-		partial void Oncontraseña_Changing(string value);
-		partial void Oncontraseña_Changed();
+		partial void OncontraseñaChanging(string value);
+		partial void OncontraseñaChanged();
 		partial void Onfecha_registroChanging(System.Nullable<System.DateTime> value);
 		partial void Onfecha_registroChanged();
 		partial void OnHABILITADOChanging(System.Nullable<int> value);
@@ -510,11 +510,11 @@ namespace WebPiloto
 			{
 				if ((this._idusuario != value))
 				{
-					this.Onidusuario_Changing(value);
+					this.OnidusuarioChanging(value);
 					this.SendPropertyChanging();
 					this._idusuario = value;
 					this.SendPropertyChanged("idusuario");
-					this.Onidusuario_Changed();
+					this.OnidusuarioChanged();
 				}
 			}
 		}
@@ -550,11 +550,11 @@ namespace WebPiloto
 			{
 				if ((this._contraseña != value))
 				{
-					this.Oncontraseña_Changing(value);
+					this.OncontraseñaChanging(value);
 					this.SendPropertyChanging();
 					this._contraseña = value;
 					this.SendPropertyChanged("contraseña");
-					this.Oncontraseña_Changed();
+					this.OncontraseñaChanged();
 				}
 			}
 		}
